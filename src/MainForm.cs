@@ -328,7 +328,7 @@ namespace FelicaSample
 			Bitmap tmp = null;
 			try
 			{
-				tmp = new Bitmap(Image.FromFile(fileName));
+				tmp = new Bitmap(Image.FromStream(new MemoryStream(File.ReadAllBytes(fileName))));
 				pictureBoxImage.Image = (Image)Util.ResizeImage(tmp, pictureBoxImage.Size);
 			}
 			catch(Exception ex)
@@ -621,7 +621,7 @@ namespace FelicaSample
 			this.tabPageAdmin.Name = "tabPageAdmin";
 			this.tabPageAdmin.Size = new System.Drawing.Size(296, 319);
 			this.tabPageAdmin.TabIndex = 1;
-			this.tabPageAdmin.Text = "管理(メイン）";
+			this.tabPageAdmin.Text = "管理(メイン)";
 			// 
 			// groupBoxTimeDefault
 			// 
@@ -769,7 +769,7 @@ namespace FelicaSample
 			this.tabPageUser.Name = "tabPageUser";
 			this.tabPageUser.Size = new System.Drawing.Size(296, 319);
 			this.tabPageUser.TabIndex = 4;
-			this.tabPageUser.Text = "管理(ユーザ）";
+			this.tabPageUser.Text = "管理(ユーザ)";
 			// 
 			// labelUsers
 			// 
