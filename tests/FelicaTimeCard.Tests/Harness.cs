@@ -82,12 +82,11 @@ namespace FelicaSample.Tests
 			return DateTime.Parse(time).ToShortTimeString();
 		}
 
-		protected MainForm Start()
+		protected void Start()
 		{
 			form = new MainForm();
 			form.Show();
 			Application.DoEvents();
-			return form;
 		}
 
 		// Starts with the user Hanako, whose time card holds these lines, as her card touches the reader.
