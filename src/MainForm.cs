@@ -387,7 +387,7 @@ namespace FelicaSample
 				while (true)
 				{
 					tmpId = felica.Polling();
-					CheckMatchId(tmpId);
+					this.Invoke(new MethodInvoker(delegate { CheckMatchId(tmpId); }));	// コントロールはフォームのスレッドで操作する
 					Thread.Sleep(rxIntervalTime);
 				}
 			}

@@ -29,6 +29,8 @@ namespace FelicaSample.Tests
 			// Application.StartupPath is the folder of the command line's program: make it FelicaTimeCard.exe's.
 			mono_runtime_set_main_args(1, new string[] { Path.Combine(Dir, "FelicaTimeCard.exe") });
 			Environment.SetEnvironmentVariable("FELICA_STUB_CARD", cardFile);
+			// A control refuses a call from a thread other than its own, as on Windows under a debugger.
+			Control.CheckForIllegalCrossThreadCalls = true;
 		}
 
 		protected MainForm form;
