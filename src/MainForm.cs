@@ -261,7 +261,12 @@ namespace FelicaSample
 			// card behavior
 			if(userHolder.Contains(id) == false)
 			{
+				Image old = pictureBoxImage.Image;
 				pictureBoxImage.Image = null;
+				if(old != null)
+				{
+					old.Dispose();
+				}
 				pictureBoxImage.Refresh();
 				currentUser = null;
 				textBoxCardName.Text = "Felicaカードを置いてください．";
@@ -328,8 +333,16 @@ namespace FelicaSample
 			Bitmap tmp = null;
 			try
 			{
-				tmp = new Bitmap(Image.FromStream(new MemoryStream(File.ReadAllBytes(fileName))));
-				pictureBoxImage.Image = (Image)Util.ResizeImage(tmp, pictureBoxImage.Size);
+				using(Image image = Image.FromStream(new MemoryStream(File.ReadAllBytes(fileName))))
+				using(tmp = new Bitmap(image))
+				{
+					Image old = pictureBoxImage.Image;
+					pictureBoxImage.Image = (Image)Util.ResizeImage(tmp, pictureBoxImage.Size);
+					if(old != null)
+					{
+						old.Dispose();
+					}
+				}
 			}
 			catch(Exception ex)
 			{
