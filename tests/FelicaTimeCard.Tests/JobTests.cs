@@ -6,7 +6,7 @@ using Xunit;
 
 namespace FelicaSample.Tests
 {
-	// One test for each job of JOBS.md.
+	// One test for each use of the program.
 	public class JobTests : Harness
 	{
 		void Register(string handler, long id)
@@ -58,7 +58,7 @@ namespace FelicaSample.Tests
 		}
 
 		[Fact]
-		public void J01_StartOpensTheTimeCard()
+		public void StartOpensTheTimeCard()
 		{
 			RunMain(delegate(MainForm main)
 			{
@@ -78,7 +78,7 @@ namespace FelicaSample.Tests
 		}
 
 		[Fact]
-		public void J02_StartReadingOpensTheReader()
+		public void StartReadingOpensTheReader()
 		{
 			Start();
 			Click("buttonOpen_Click");
@@ -95,7 +95,7 @@ namespace FelicaSample.Tests
 		}
 
 		[Fact]
-		public void J03_StopReadingClosesTheReader()
+		public void StopReadingClosesTheReader()
 		{
 			Start();
 			Click("buttonOpen_Click");
@@ -109,7 +109,7 @@ namespace FelicaSample.Tests
 		}
 
 		[Fact]
-		public void J04_CardSeenAndLifted()
+		public void CardSeenAndLifted()
 		{
 			Start();
 			Click("buttonOpen_Click");
@@ -129,7 +129,7 @@ namespace FelicaSample.Tests
 		}
 
 		[Fact]
-		public void J05_RegisterAdminAndUserOnce()
+		public void RegisterAdminAndUserOnce()
 		{
 			Start();
 			foreach(string[] pair in new string[][] { new string[] { "buttonRegisterAdmin_Click", "listViewAdmin" }, new string[] { "buttonRegisterUser_Click", "listViewUser" } })
@@ -145,7 +145,7 @@ namespace FelicaSample.Tests
 		}
 
 		[Fact]
-		public void J06_EditAPerson()
+		public void EditAPerson()
 		{
 			Start();
 			Register("buttonRegisterUser_Click", CardId);
@@ -169,7 +169,7 @@ namespace FelicaSample.Tests
 		}
 
 		[Fact]
-		public void J07_DeleteAPerson()
+		public void DeleteAPerson()
 		{
 			WriteFile("user.txt", CardId + "\tHanako\t\t", UserId + "\tTaro\t\t");
 			WriteFile("admin.txt", CardId + "\tBoss\t\t");
@@ -189,7 +189,7 @@ namespace FelicaSample.Tests
 		}
 
 		[Fact]
-		public void J08_ClockInAndOut()
+		public void ClockInAndOut()
 		{
 			WriteFile("user.txt", CardId + "\tHanako\t\t");
 			Start();
@@ -216,7 +216,7 @@ namespace FelicaSample.Tests
 		}
 
 		[Fact]
-		public void J09_AdminCardTogglesAdminMode()
+		public void AdminCardTogglesAdminMode()
 		{
 			DateTime yesterday = DateTime.Today.AddDays(-1);
 			WriteFile("admin.txt", CardId + "\tBoss\t\t");
@@ -250,7 +250,7 @@ namespace FelicaSample.Tests
 		}
 
 		[Fact]
-		public void J10_BrowseByDate()
+		public void BrowseByDate()
 		{
 			StartWithTimeCard(Line(Day, "9:05", "18:10"), Line(Day.AddDays(6), "8:00", "17:00"));
 			Get<DateTimePicker>(form, "dateTimePicker").Value = Day;
@@ -264,7 +264,7 @@ namespace FelicaSample.Tests
 		}
 
 		[Fact]
-		public void J11_LateAndEarlyInRed()
+		public void LateAndEarlyInRed()
 		{
 			StartWithTimeCard(Line(Day, "9:30", "17:00"), Line(Day.AddDays(1), "8:50", "18:30"));
 			Assert.False(Enabled("textBoxInDefault"));
@@ -308,7 +308,7 @@ namespace FelicaSample.Tests
 		}
 
 		[Fact]
-		public void J12_MessagesWhileTicked()
+		public void MessagesWhileTicked()
 		{
 			Start();
 			Get<CheckBox>(form, "checkBoxMessage").Checked = true;
@@ -323,7 +323,7 @@ namespace FelicaSample.Tests
 		}
 
 		[Fact]
-		public void J13_KeepTheData()
+		public void KeepTheData()
 		{
 			RunMain(delegate(MainForm main)
 			{
