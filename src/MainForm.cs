@@ -35,13 +35,13 @@ namespace FelicaSample
 		private System.Windows.Forms.PictureBox pictureBoxImage;
 		private System.Windows.Forms.TextBox textBoxInDefault;
 		private System.Windows.Forms.TextBox textBoxOutDefault;
-		private System.Windows.Forms.Label labelInDefalult;
+		private System.Windows.Forms.Label labelInDefault;
 		private System.Windows.Forms.Label labelOutDefault;
 		private System.Windows.Forms.GroupBox groupBoxAdmin;
 		private System.Windows.Forms.GroupBox groupBoxTimeDefault;
 		private System.Windows.Forms.TabPage tabPageAdmin;
 		private System.Windows.Forms.ListView listViewAdmin;
-		private System.Windows.Forms.ColumnHeader columnHeadeAdminrId;
+		private System.Windows.Forms.ColumnHeader columnHeaderAdminId;
 		private System.Windows.Forms.ColumnHeader columnHeaderAdminName;
 		private System.Windows.Forms.TabPage tabPageUser;
 		private System.Windows.Forms.ListView listViewUser;
@@ -438,12 +438,12 @@ namespace FelicaSample
 			this.groupBoxTimeDefault = new System.Windows.Forms.GroupBox();
 			this.checkBoxEmphasizeLate = new System.Windows.Forms.CheckBox();
 			this.textBoxOutDefault = new System.Windows.Forms.TextBox();
-			this.labelInDefalult = new System.Windows.Forms.Label();
+			this.labelInDefault = new System.Windows.Forms.Label();
 			this.textBoxInDefault = new System.Windows.Forms.TextBox();
 			this.labelOutDefault = new System.Windows.Forms.Label();
 			this.groupBoxAdmin = new System.Windows.Forms.GroupBox();
 			this.listViewAdmin = new System.Windows.Forms.ListView();
-			this.columnHeadeAdminrId = new System.Windows.Forms.ColumnHeader();
+			this.columnHeaderAdminId = new System.Windows.Forms.ColumnHeader();
 			this.columnHeaderAdminName = new System.Windows.Forms.ColumnHeader();
 			this.groupBoxCommand = new System.Windows.Forms.GroupBox();
 			this.buttonOpen = new System.Windows.Forms.Button();
@@ -640,7 +640,7 @@ namespace FelicaSample
 			// 
 			this.groupBoxTimeDefault.Controls.Add(this.checkBoxEmphasizeLate);
 			this.groupBoxTimeDefault.Controls.Add(this.textBoxOutDefault);
-			this.groupBoxTimeDefault.Controls.Add(this.labelInDefalult);
+			this.groupBoxTimeDefault.Controls.Add(this.labelInDefault);
 			this.groupBoxTimeDefault.Controls.Add(this.textBoxInDefault);
 			this.groupBoxTimeDefault.Controls.Add(this.labelOutDefault);
 			this.groupBoxTimeDefault.Location = new System.Drawing.Point(8, 200);
@@ -668,13 +668,13 @@ namespace FelicaSample
 			this.textBoxOutDefault.Text = "18:00";
 			this.textBoxOutDefault.Leave += new System.EventHandler(this.textBoxOutDefault_Leave);
 			// 
-			// labelInDefalult
+			// labelInDefault
 			// 
-			this.labelInDefalult.Location = new System.Drawing.Point(8, 56);
-			this.labelInDefalult.Name = "labelInDefalult";
-			this.labelInDefalult.Size = new System.Drawing.Size(32, 16);
-			this.labelInDefalult.TabIndex = 20;
-			this.labelInDefalult.Text = "出社:";
+			this.labelInDefault.Location = new System.Drawing.Point(8, 56);
+			this.labelInDefault.Name = "labelInDefault";
+			this.labelInDefault.Size = new System.Drawing.Size(32, 16);
+			this.labelInDefault.TabIndex = 20;
+			this.labelInDefault.Text = "出社:";
 			// 
 			// textBoxInDefault
 			// 
@@ -710,7 +710,7 @@ namespace FelicaSample
 			// listViewAdmin
 			// 
 			this.listViewAdmin.Columns.AddRange(new System.Windows.Forms.ColumnHeader[] {
-																							 this.columnHeadeAdminrId,
+																							 this.columnHeaderAdminId,
 																							 this.columnHeaderAdminName});
 			this.listViewAdmin.GridLines = true;
 			this.listViewAdmin.HeaderStyle = System.Windows.Forms.ColumnHeaderStyle.Nonclickable;
@@ -723,10 +723,10 @@ namespace FelicaSample
 			this.listViewAdmin.KeyDown += new System.Windows.Forms.KeyEventHandler(this.listViewAdmin_KeyDown);
 			this.listViewAdmin.DoubleClick += new System.EventHandler(this.listViewAdmin_DoubleClick);
 			// 
-			// columnHeadeAdminrId
+			// columnHeaderAdminId
 			// 
-			this.columnHeadeAdminrId.Text = "ID";
-			this.columnHeadeAdminrId.Width = 120;
+			this.columnHeaderAdminId.Text = "ID";
+			this.columnHeaderAdminId.Width = 120;
 			// 
 			// columnHeaderAdminName
 			// 
