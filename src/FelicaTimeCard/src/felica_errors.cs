@@ -22,7 +22,7 @@ namespace FelicaSample
         internal const int FELICA_LIBRARY_NOT_INITIALIZED = 1005;
 
         /* ライブラリは既に初期化されています */
-        internal const int FELICA_LIBRARY_ALREADY = 1006;
+        internal const int FELICA_LIBRARY_ALREADY_INITIALIZED = 1006;
 
         /* 不正なファイル名が指定されました */
         internal const int FELICA_INVALID_FILE_NAME = 1007;
@@ -221,7 +221,7 @@ namespace FelicaSample
                 result = "ライブラリが初期化されていません";
                 break;
 
-            case FELICA_LIBRARY_ALREADY:
+            case FELICA_LIBRARY_ALREADY_INITIALIZED:
                 result = "ライブラリは既に初期化されています";
                 break;
 
