@@ -330,14 +330,13 @@ namespace FelicaSample
 			{
 				fileName = noImageFile;
 			}
-			Bitmap tmp = null;
 			try
 			{
 				using(Image image = Image.FromStream(new MemoryStream(File.ReadAllBytes(fileName))))
-				using(tmp = new Bitmap(image))
+				using(Bitmap tmp = new Bitmap(image))
 				{
 					Image old = pictureBoxImage.Image;
-					pictureBoxImage.Image = (Image)Util.ResizeImage(tmp, pictureBoxImage.Size);
+					pictureBoxImage.Image = Util.ResizeImage(tmp, pictureBoxImage.Size);
 					if(old != null)
 					{
 						old.Dispose();
