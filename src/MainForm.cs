@@ -768,7 +768,7 @@ namespace FelicaSample
 			this.buttonExit.Size = new System.Drawing.Size(88, 23);
 			this.buttonExit.TabIndex = 3;
 			this.buttonExit.Text = "終了";
-			this.buttonExit.Click += new System.EventHandler(this.buttonInit_Click);
+			this.buttonExit.Click += new System.EventHandler(this.buttonExit_Click);
 			// 
 			// tabPageUser
 			// 
@@ -1034,7 +1034,7 @@ namespace FelicaSample
 		#endregion
 
 		#region [action handler]
-		private void buttonInit_Click(object sender, System.EventArgs e)
+		private void buttonExit_Click(object sender, System.EventArgs e)
 		{
 			this.Close();
 		}

@@ -206,7 +206,7 @@ namespace FelicaSample.Tests
 				{
 					error = ex;
 				}
-				Call(main, "buttonInit_Click", null, EventArgs.Empty);
+				Call(main, "buttonExit_Click", null, EventArgs.Empty);
 			});
 			Assert.True(thread.Join(20000), "the program did not end after 終了");
 			if(error != null)
