@@ -261,12 +261,7 @@ namespace FelicaSample
 			// card behavior
 			if(userHolder.Contains(id) == false)
 			{
-				Image old = pictureBoxImage.Image;
-				pictureBoxImage.Image = null;
-				if(old != null)
-				{
-					old.Dispose();
-				}
+				SetPicture(null);
 				pictureBoxImage.Refresh();
 				currentUser = null;
 				textBoxCardName.Text = "Felicaカードを置いてください．";
@@ -335,17 +330,23 @@ namespace FelicaSample
 				using(Image image = Image.FromStream(new MemoryStream(File.ReadAllBytes(fileName))))
 				using(Bitmap tmp = new Bitmap(image))
 				{
-					Image old = pictureBoxImage.Image;
-					pictureBoxImage.Image = Util.ResizeImage(tmp, pictureBoxImage.Size);
-					if(old != null)
-					{
-						old.Dispose();
-					}
+					SetPicture(Util.ResizeImage(tmp, pictureBoxImage.Size));
 				}
 			}
 			catch(Exception ex)
 			{
 				Util.PrintMessage(ex.ToString());
+			}
+		}
+
+		void SetPicture(Image image)
+		{
+			// 表示する画像を差し替え、前の画像を破棄する
+			Image old = pictureBoxImage.Image;
+			pictureBoxImage.Image = image;
+			if(old != null)
+			{
+				old.Dispose();
 			}
 		}
 
