@@ -951,7 +951,7 @@ namespace FelicaSample
 		public void SetMessage(string message)
 		{
 			this.message = message;
-			textBoxMessage.Invoke(new EventHandler(TextBoxMessageUpdate));
+			this.Invoke(new EventHandler(TextBoxMessageUpdate));	// デバッグのタブが未表示でもフォームのスレッドで更新する
 		}
 
 		public void SetCurrentId(long id)

@@ -21,13 +21,6 @@ namespace FelicaSample.Tests
 			Rows(listView)[index].Selected = true;
 		}
 
-		// Shows デバッグ. Under Mono, a box that has no window yet runs Invoke on the caller's thread,
-		// so only then do the polling thread's messages reach it through the window's thread.
-		void ShowMessages()
-		{
-			Get<TabControl>(form, "tabControl").SelectedIndex = 3;
-		}
-
 		// Runs the action on the next window that opens and matches, from inside the loop that shows it.
 		static void WhenOpen(Predicate<Form> match, Action<Form> action)
 		{
@@ -88,7 +81,6 @@ namespace FelicaSample.Tests
 		public void StartReadingOpensTheReader()
 		{
 			Start();
-			ShowMessages();
 			Click("buttonOpen_Click");
 			string messages = Text("textBoxMessage");
 			Assert.Contains("ライブラリを初期化しました．", messages);
@@ -120,7 +112,6 @@ namespace FelicaSample.Tests
 		public void CardSeenAndLifted()
 		{
 			Start();
-			ShowMessages();
 			Click("buttonOpen_Click");
 			PutCard();
 			Until(() => Text("textBoxAdminId") == CardId.ToString(), "the card's ID");
